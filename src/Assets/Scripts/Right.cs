@@ -22,7 +22,7 @@ public class Right : MonoBehaviour
 
         Vector3 MyPos = MyBlock.transform.position;
 
-        if (MyPos.x < 3.9f && Book.ForcedMvt == false)
+        if (MyPos.x < 3.9f - Book.CharScale && Book.ForcedMvt == false)
         {
             Book.Blockx = MyPos.x + (Book.CharScale * 1.28f);
             MyPos.x = Book.Blockx;

@@ -282,7 +282,8 @@ public class Book : MonoBehaviour {
 
     void ChooseSentence()
     {
-        if (SentenceToPick.Count==0) {
+        if (SentenceToPick.Count==0 || InitS.LevelofSentence[SentenceToPick[0]] != DesiredLevel+1) {
+            SentenceToPick.Clear();
             for (int k = 0; k < NumberOfSentences; k++)
             {
                 if (InitS.LevelofSentence[k] == DesiredLevel+1)
