@@ -101,7 +101,7 @@ public static class Scene
             seen.Append($"  {o.name} ({p.x:0.##}, {p.y:0.##})");
             SpriteRenderer r = o.GetComponent<SpriteRenderer>();
             if (r != null)
-                seen.Append($" {r.sprite?.name} colour {r.color.r},{r.color.g},{r.color.b}");
+                seen.Append($" {r.sprite?.name} colour {r.color.r},{r.color.g},{r.color.b} scale {o.transform.localScale.x:0.##}");
             Text t = o.GetComponent<Text>();
             if (t != null)
                 seen.Append($" text \"{t.text.TrimEnd().Replace("\n", " / ")}\"");

@@ -166,6 +166,9 @@ public class GameTests
         Tap("Button-1-01");
         Assert.Equal(2, LevelShown());
         Assert.Equal(1, Book.DesiredLevel);
+        Tap("Down");
+        Wait(1);
+        Assert.Equal(1.8f * Book.CharScale, GameObject.Find("Writen").transform.localScale.x, 3);
     }
 
     [Fact]

@@ -217,6 +217,7 @@ public class Book : MonoBehaviour {
 			C.tag="Char";
 			C.name=MyName;
 			C.transform.position=position;
+			C.transform.localScale=BlockScale;
 
 	}
 
