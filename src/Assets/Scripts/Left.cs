@@ -18,7 +18,7 @@ public class Left : MonoBehaviour
     {
         GameObject MyBlock = GameObject.Find("MyBlock(Clone)");
         GameObject MyVowel = GameObject.Find("MyVowel");
-        GameObject Cocky = GameObject.Find("Mouetteanime_0");
+        GameObject Seagull = GameObject.Find("Mouetteanime_0");
 
         Vector3 MyPos = MyBlock.transform.position;
 
@@ -32,7 +32,7 @@ public class Left : MonoBehaviour
             MyBlock.transform.position = MyPos;
             MyVowel.transform.position = MyPos;
             MyPos.y = 3.5f;
-            Cocky.transform.position = MyPos;
+            Seagull.transform.position = MyPos;
         }
     }
 }

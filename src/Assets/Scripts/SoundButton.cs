@@ -24,18 +24,18 @@ public class SoundButton : MonoBehaviour
             Sound.playsound = false;
             Music.Pause();
             GameObject ENoSound = GameObject.Find("No");
-            Vector3 ElementScale = ENoSound.transform.position;
-            ElementScale.x = -24.42f;
-            ENoSound.transform.position = ElementScale;
+            Vector3 NoSoundPos = ENoSound.transform.position;
+            NoSoundPos.x = -24.42f;
+            ENoSound.transform.position = NoSoundPos;
         }
         else
         {
             Sound.playsound = true;
             Music.UnPause();
             GameObject ENoSound = GameObject.Find("No");
-            Vector3 ElementScale = ENoSound.transform.position;
-            ElementScale.x = -30f;
-            ENoSound.transform.position = ElementScale;
+            Vector3 NoSoundPos = ENoSound.transform.position;
+            NoSoundPos.x = -30f;
+            ENoSound.transform.position = NoSoundPos;
         }
 
     }

@@ -130,10 +130,10 @@ public class Book : MonoBehaviour {
 			{
 				Ratio=-1.0f;
 				Blockx=MyPos;
-				float dummy=1.8f*CharScale;
-				if (dummy>1.0f)
-					dummy=1.0f;
-				UpdateVowel(49,k.ToString("00")+"b-Char49", MyPos+OffsetVX*dummy, PosY+OffsetVY*dummy,dummy,MyBlue);
+				float Sf=1.8f*CharScale;
+				if (Sf>1.0f)
+					Sf=1.0f;
+				UpdateVowel(49,k.ToString("00")+"b-Char49", MyPos+OffsetVX*Sf, PosY+OffsetVY*Sf,Sf,MyBlue);
 			}
 			charSpritePath="CharSet/"+(int)(Ratio*MySentence[k]);
 			
@@ -190,11 +190,11 @@ public class Book : MonoBehaviour {
 
 	void DrawColPos()
 	{
-		GameObject Test=GameObject.Find("Mouetteanime_0");
+		GameObject Seagull=GameObject.Find("Mouetteanime_0");
 		Vector3 ColPos=Vector3.zero;
 		ColPos.x=Blockx;
 		ColPos.y=3.5f;
-		Test.transform.position=ColPos;
+		Seagull.transform.position=ColPos;
 	}
 
 	static public void UpdateVowel(int VowelCode,string MyName, float PosX,float PosY,float CScale,Color32 MyColor)
@@ -291,16 +291,16 @@ public class Book : MonoBehaviour {
                     SentenceToPick.Add(k);
             }
         }
-		int SentenceToPicki = Random.Range(0, SentenceToPick.Count);
-		SentenceToPicki = SentenceToPick[SentenceToPicki];
-        SentenceToPick.Remove(SentenceToPicki);
+		int PickedSentence = Random.Range(0, SentenceToPick.Count);
+		PickedSentence = SentenceToPick[PickedSentence];
+        SentenceToPick.Remove(PickedSentence);
         NumberOfUsedVowels = 0;
         int j = 0;
-        while (Sentences[SentenceToPicki,j] != 255)
+        while (Sentences[PickedSentence,j] != 255)
         {
-            MySentence[j] = Sentences[SentenceToPicki, j];
-            MyFaultType[j] = FaultType[SentenceToPicki, j];
-            MyVowels[j] = Vowels[SentenceToPicki, j];
+            MySentence[j] = Sentences[PickedSentence, j];
+            MyFaultType[j] = FaultType[PickedSentence, j];
+            MyVowels[j] = Vowels[PickedSentence, j];
             if ((MyVowels[j] > 0) && (MyVowels[j] < 255))
                 NumberOfUsedVowels++;
             j++;
@@ -345,12 +345,12 @@ public class Book : MonoBehaviour {
 
     void DropBubble()
     {
-		int Torg=Random.Range(0,2);
+		int Coin=Random.Range(0,2);
 		float t = Time.fixedTime;
 		if (t>100)
 			t%=100.0f;
 		float err=t%2.0f;
-		err=(Mathf.Abs(err-Torg));
+		err=(Mathf.Abs(err-Coin));
 
 		if (err<1)
 			CreateBubble();

@@ -45,7 +45,7 @@ public class Button : MonoBehaviour
             MainCamera.transform.position = ScreenPos;
             Book.ScoreDisplay.SetActive(true);
 
-            int Couprate = Book.ScoreSentences[MyLevel];
+            int PlayedSentences = Book.ScoreSentences[MyLevel];
 
             Book.DesiredLevel = MyLevel;
 
@@ -53,14 +53,14 @@ public class Button : MonoBehaviour
             Book.ForcedMvt = true;
 
 
-            if (Couprate > 5)
+            if (PlayedSentences > 5)
             {
                 Book.OnlyUsableVowel = false;
                 Book.ForcedMvt = false;
             }
             else
             {
-                if (Couprate > 1)
+                if (PlayedSentences > 1)
                 {
                     Book.ForcedMvt = false;
                 }
