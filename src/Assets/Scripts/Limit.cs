@@ -98,8 +98,6 @@ public class Limit : MonoBehaviour
         if (Book.NumberOfUsedVowels == Book.NumberOfDroppedVowels)
         {
 
-            MyPos3.x = 0.0f;
-            MyPos3.y = 0;
             Book.Playing = false;
             Book.Bubbling = false;
             Book.StartNewVowel = false;

@@ -4,10 +4,6 @@ using UnityEngine.SceneManagement;
 
 public class BackToMenu : MonoBehaviour {
 
-	public BackToMenu()
-	{
-	}
-
 	// Use this for initialization
 	void Start () {
 		
@@ -29,7 +25,6 @@ public class BackToMenu : MonoBehaviour {
 		NewPos.x=-20.0f;
 		NewPos.y=0.0f;
 		MyCamera.transform.position=NewPos;
-		CorrectSentence.DispMySentence=true;
         GameObject MyScore=GameObject.Find("MyScoreDisplay");
 		MyScore.SetActive(false);
 

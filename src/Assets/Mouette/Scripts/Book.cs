@@ -119,7 +119,7 @@ public class Book : MonoBehaviour {
 		float Ratio=1.0f;
 		float MyPos=PosX;
 		float x = 1.28f*CharScale;
-		string charSpritePath="abc";
+		string charSpritePath;
 		GameObject C;
 		Vector3 position;
 		Vector3 CharScaleVector= new Vector3(CharScale,CharScale, 1.0f);

@@ -27,8 +27,7 @@ public class Button : MonoBehaviour
             {
                 Book.LevelChange = false;
                 IamActive = true;
-                GameObject ERedButton = gameObject;
-                SpriteRenderer RBSR = ERedButton.GetComponent<SpriteRenderer>();
+                SpriteRenderer RBSR = GetComponent<SpriteRenderer>();
                 RBSR.sprite = Resources.Load("Menu/GButton", typeof(Sprite)) as Sprite;
             }
         }
